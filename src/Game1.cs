@@ -320,11 +320,12 @@ namespace GameName1
             }
             else if (gameState == inTitle)
             {
-                // No edge check here: the click that leaves the title still reaches the
-                // left-button logic on the next frame.
+                // The press that leaves the title counts as already handled, so the left-button
+                // logic waits for its release and turns no piece with it.
                 if (Mouse.GetState().LeftButton == ButtonState.Pressed)
                 {
                     gameState = inGame;
+                    leftMouseUp = false;
                 }
             }
             base.Update(gameTime);
