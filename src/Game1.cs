@@ -219,11 +219,10 @@ namespace GameName1
                 if (GamePad.GetState(PlayerIndex.One).Buttons.Back == ButtonState.Pressed || Keyboard.GetState().IsKeyDown(Keys.Escape))
                     Exit();
 
-                // Integer division truncates toward zero, so a cursor up to 63 pixels left of or
-                // above the grid still gives column or row 0; the range check then decides whether
-                // a click counts.
-                int column = (mouse.X - Globals.leftBuffer) / 64;
-                int row = (mouse.Y - Globals.topBuffer) / 64;
+                // Rounded down, so a cursor left of or above the grid gives a negative column or
+                // row, and the range check below ignores the click.
+                int column = (int)Math.Floor((mouse.X - Globals.leftBuffer) / 64.0);
+                int row = (int)Math.Floor((mouse.Y - Globals.topBuffer) / 64.0);
                 
 
                 bool noTrain = true;
