@@ -295,15 +295,15 @@ namespace GameName1
                 {
                     addNewTrain();
                 }
-                // A train that crashes or arrives changes lives or score during its own update;
+                // A train that crashes or arrives changes deaths or score during its own update;
                 // comparing before and after finds it, and i-- keeps the next train from being
                 // skipped after RemoveAt.
                 for (int i = 0; i < trains.Count; i++)
                 {
-                    int oldLives = Globals.lives;
+                    int oldDeaths = Globals.deaths;
                     int oldScore = Globals.score;
                     trains[i].update();
-                    if (Globals.lives != oldLives)
+                    if (Globals.deaths != oldDeaths)
                     {
                         trains.RemoveAt(i);
                         i--;
@@ -352,7 +352,7 @@ namespace GameName1
                 Globals.spriteBatch.DrawString(font, "Score", new Vector2(5, 10), Color.Red);
                 Globals.spriteBatch.DrawString(font, "" + Globals.score, new Vector2(5, 25), Color.Red);
                 Globals.spriteBatch.DrawString(font, "Deaths", new Vector2(5, 45), Color.Red);
-                Globals.spriteBatch.DrawString(font, "" + Globals.lives, new Vector2(5, 60), Color.Red);
+                Globals.spriteBatch.DrawString(font, "" + Globals.deaths, new Vector2(5, 60), Color.Red);
             }
             else if (gameState == inTitle)
             {

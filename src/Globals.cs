@@ -8,7 +8,7 @@ namespace GameName1
 
         public static Tile[,] tiles;
         public static Dictionary<string, Texture2D> textures;
-        public static int lives = 0;
+        public static int deaths = 0;
         public static int score = 0;
         public static SpriteBatch spriteBatch;
         public Globals()

@@ -53,14 +53,14 @@ namespace GameName1
             // passed.
             int X = (x - Globals.leftBuffer)/ 64;
             int Y = (y - Globals.topBuffer)/ 64;
-            // Leaving the grid vertically or running back out of the right side costs a life.
+            // Leaving the grid vertically or running back out of the right side counts as a death.
             if (y <= Globals.topBuffer || y >= Globals.topBuffer + Globals.height*64) //if the train is above or below the grid
             {
-                Globals.lives++;
+                Globals.deaths++;
             }
             else if (dx == 1 && x >= Globals.width * 64 + Globals.leftBuffer) //if it hits the right wall
             {
-                Globals.lives++;
+                Globals.deaths++;
             }
             else if(x <= Globals.leftBuffer)   //if the train makes it to the left wall
             {
@@ -72,7 +72,7 @@ namespace GameName1
                 }
                 else
                 {
-                    Globals.lives++;
+                    Globals.deaths++;
                 }
             }
             else if (Globals.tiles[X, Y] == targetTile) //if the train makes it to the next tile in its path
@@ -165,7 +165,7 @@ namespace GameName1
                 }
                 else
                 {
-                    Globals.lives++;
+                    Globals.deaths++;
                 }
             }
         }

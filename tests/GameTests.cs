@@ -3,7 +3,7 @@ using Xunit;
 
 namespace GameName1
 {
-    // One class, so xunit runs these one at a time: the grid, score and lives live in Globals.
+    // One class, so xunit runs these one at a time: the grid, score and deaths live in Globals.
     public class GameTests
     {
         // Builds the grid the way the program does: Initialize links every tile and LoadContent runs.
@@ -28,16 +28,16 @@ namespace GameName1
             }
         }
 
-        // Runs a train until it scores or crashes; returns { score gained, lives lost }.
+        // Runs a train until it scores or crashes; returns { score gained, deaths added }.
         static int[] drive(Train train)
         {
             int score = Globals.score;
-            int lives = Globals.lives;
-            for (int i = 0; i < 5000 && Globals.score == score && Globals.lives == lives; i++)
+            int deaths = Globals.deaths;
+            for (int i = 0; i < 5000 && Globals.score == score && Globals.deaths == deaths; i++)
             {
                 train.update();
             }
-            return new int[] { Globals.score - score, Globals.lives - lives };
+            return new int[] { Globals.score - score, Globals.deaths - deaths };
         }
 
         [Fact]
@@ -89,7 +89,7 @@ namespace GameName1
         }
 
         [Fact]
-        public void crashesCostALife()
+        public void crashesCountAsDeaths()
         {
             using (Game1 game = startGame())
             {
