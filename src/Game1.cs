@@ -30,7 +30,7 @@ namespace GameName1
 
         MouseState mouse;
 
-        Texture2D tex;
+        Texture2D cursorTex;
 
         List<Train> trains;
 
@@ -160,7 +160,7 @@ namespace GameName1
             font = Content.Load<SpriteFont>("SpriteFont1");
             titleTex = Content.Load<Texture2D>("title");
             Globals.spriteBatch = new SpriteBatch(GraphicsDevice);
-            tex = Content.Load<Texture2D>("m");
+            cursorTex = Content.Load<Texture2D>("m");
             Globals.textures.Add("blank", Content.Load<Texture2D>("tile"));
             Globals.textures.Add("horizontal", Content.Load<Texture2D>("horizontal"));
             Globals.textures.Add("vertical", Content.Load<Texture2D>("vertical"));
@@ -348,7 +348,7 @@ namespace GameName1
                     }
                 }
                 // The cursor marker is a 16x16 square centred on the mouse position.
-                Globals.spriteBatch.Draw(tex, new Rectangle(Mouse.GetState().X - 8, Mouse.GetState().Y - 8, 16, 16), Color.Magenta);
+                Globals.spriteBatch.Draw(cursorTex, new Rectangle(Mouse.GetState().X - 8, Mouse.GetState().Y - 8, 16, 16), Color.Magenta);
                 Globals.spriteBatch.DrawString(font, "Score", new Vector2(5, 10), Color.Red);
                 Globals.spriteBatch.DrawString(font, "" + Globals.score, new Vector2(5, 25), Color.Red);
                 Globals.spriteBatch.DrawString(font, "Deaths", new Vector2(5, 45), Color.Red);
