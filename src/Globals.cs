@@ -17,7 +17,7 @@ namespace GameName1
         /// <summary>
         /// Order sets the cycle Tile.getClicked steps through; the index wraps at both ends.
         /// </summary>
-        public static string[] stringList = { "horizontal", "vertical", "90deg", "180deg", "270deg", "360deg" };
+        public static string[] images = { "horizontal", "vertical", "90deg", "180deg", "270deg", "360deg" };
         /// <summary>
         /// Pixel offset of the grid's top-left corner; tiles are 64 pixels square.
         /// </summary>

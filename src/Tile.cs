@@ -21,7 +21,7 @@ namespace GameName1
         /// row.
         /// </summary>
         public string image = "horizontal";
-        private int sIndex;
+        private int imageIndex;
         public Tile()
         {
             connection1 = null;
@@ -131,18 +131,18 @@ namespace GameName1
             if (click == 0)
             {
                 
-                sIndex--;
-                if(sIndex < 0)
+                imageIndex--;
+                if(imageIndex < 0)
                 {
-                    sIndex = Globals.stringList.Length-1;
+                    imageIndex = Globals.images.Length-1;
                 }
             }
             else
             {
-                sIndex++;
-                sIndex %= Globals.stringList.Length;
+                imageIndex++;
+                imageIndex %= Globals.images.Length;
             }
-            image = Globals.stringList[sIndex];
+            image = Globals.images[imageIndex];
             updateConnections();
         }
     }
