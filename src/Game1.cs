@@ -137,7 +137,7 @@ namespace GameName1
                     {
                         // Exit tiles are tinted with the colour a train needs to score there: row
                         // j takes colour j % 3, the same test Train.checkTarget uses.
-                        Globals.tiles[i, j].draw(i, j, Train.colors[j % 3]);
+                        Globals.tiles[i, j].draw(i, j, Train.colors[j % Train.colors.Length]);
                     }
                     else if (i == Globals.width - 1)
                     {
@@ -185,7 +185,7 @@ namespace GameName1
             
             // Random.Next excludes its upper bound, so the row is 0..height-1 and the colour 0..2,
             // matching Train.colors.
-            trains.Add(new Train(rand.Next(0, Globals.height), rand.Next(0, 3)));
+            trains.Add(new Train(rand.Next(0, Globals.height), rand.Next(0, Train.colors.Length)));
         }
 
         protected override void UnloadContent()

@@ -66,7 +66,7 @@ namespace GameName1
             {
                 // Reaching the exit edge scores only when the colour matches the row: row 4 needs
                 // colour 4 % 3 = 1.
-                if (trainType == Y %3)  //check the color
+                if (trainType == Y % colors.Length)  //check the color
                 {
                     Globals.score++;
                 }
